@@ -78,6 +78,8 @@ public class UIController : MonoBehaviour
     public void Menu()
     {
         Advertisement.Show();
+        // Resets time in case the menu is chosen from the pause panel.
+        Time.timeScale = 1;
         CurrentScene.sceneId = "Menu";
         SceneManager.LoadScene("Load");
     }

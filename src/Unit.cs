@@ -58,6 +58,8 @@ public abstract class Unit : UnityEngine.MonoBehaviour
     {
         state = CharacterState.Death;
         enabled = false;
+        // An attack still under way would set Idle again and could still strike.
+        StopAllCoroutines();
 
         // Any tag other than Player counts as an enemy and raises the score.
         if (tag != "Player")
