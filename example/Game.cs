@@ -50,7 +50,7 @@ public static class Game
                     for (int n = (int)Number(1); n > 0; n--)
                         Frame();
                     return;
-                case "axis" when words[1] == "Horizontal" || words[1] == "Vertical":
+                case "axis":
                     Input.SetAxis(words[1], Math.Clamp(Number(2), -1, 1));
                     return;
                 case "drag" when Find<Stick>("Stick") is Stick stick:

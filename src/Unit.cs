@@ -58,7 +58,7 @@ public abstract class Unit : UnityEngine.MonoBehaviour
     {
         state = CharacterState.Death;
         enabled = false;
-        // An attack still under way would set Idle again and could still strike.
+        // A pending attack or hit would set Idle again, and an attack could still strike.
         StopAllCoroutines();
 
         // Any tag other than Player counts as an enemy and raises the score.

@@ -184,6 +184,11 @@ public class GameTests
         At("Player").position = new Vector3(-3, 0, 7);
         Play("frames 60");
         Near(At("Enemy1").position, -3, 0, 12);
+        Play("click Attack", "frames 13");
+        for (int hit = 0; hit < 3; hit++)
+            GameObject.Find("Enemy10").SendMessage("OnTriggerEnter", Get<Collider>("Knife"));
+        Play("frames 13");
+        Assert.Equal(CharacterState.Death, State("Enemy10"));
     }
 
     [Fact]
