@@ -88,9 +88,7 @@ public class UIController : MonoBehaviour
     {
         if (Advertisement.IsReady("rewardedVideo"))
         {
-            var options = new ShowOptions();
-
-            Advertisement.Show("rewardedVideo", options);
+            Advertisement.Show("rewardedVideo", new ShowOptions());
         }
         else
             Advertisement.Show();
@@ -112,9 +110,7 @@ public class UIController : MonoBehaviour
     {
         if (Advertisement.IsReady("rewardedVideo"))
         {
-            var options = new ShowOptions();
-
-            Advertisement.Show("rewardedVideo", options);
+            Advertisement.Show("rewardedVideo", new ShowOptions());
         }
         else
             Advertisement.Show();
