@@ -24,7 +24,7 @@ public class UIController : MonoBehaviour
     /// <summary>
     /// First ad after 45 s of play, then every 60 s; scaled time, so it stops during pause.
     /// </summary>
-    private float f = 45;
+    private float adTimer = 45;
 
     // Use this for initialization
     void Start()
@@ -43,12 +43,12 @@ public class UIController : MonoBehaviour
             // Set so EndGame and its ad run only once.
             end = true;
         }
-        f -= Time.deltaTime;
+        adTimer -= Time.deltaTime;
 
-        if(f < 0)
+        if(adTimer < 0)
         {
             Advertisement.Show();
-            f = 60;
+            adTimer = 60;
         }
             
 
@@ -130,23 +130,23 @@ public class UIController : MonoBehaviour
     {
         endPanel.SetActive(true);
 
-        string r;
+        string recordKey;
 
         // Each level has its own best-time key; any level but Scene1 uses the forest key.
         if (SceneDetection.Name() == "Scene1")
-            r = "Record";
+            recordKey = "Record";
         else
-            r = "RecordForest";
+            recordKey = "RecordForest";
 
-        float record1 = PlayerPrefs.GetFloat(r);
+        float bestTime = PlayerPrefs.GetFloat(recordKey);
 
         if (player.checkLive())
         {
             // Stored 0 means no record yet; a faster time replaces it.
-            if (record1 > time || record1 == 0)
+            if (bestTime > time || bestTime == 0)
             {
-                record1 = time;
-                PlayerPrefs.SetFloat(r, time);
+                bestTime = time;
+                PlayerPrefs.SetFloat(recordKey, time);
             }
             // Whole minutes and seconds, e.g. 125.7 s shows "2:5" with no zero padding.
             result.text = ((int)time / 60).ToString() + ":" + (int)time % 60;
@@ -156,7 +156,7 @@ public class UIController : MonoBehaviour
             result.text = "You dead!";
         }
 
-        record.text = ((int)record1 / 60).ToString() + ":" + (int)record1 % 60;
+        record.text = ((int)bestTime / 60).ToString() + ":" + (int)bestTime % 60;
     }
 }
 
