@@ -28,7 +28,7 @@ public class Player : Unit
         {
             // A point one unit away along the stick direction, at the player's height so turning
             // stays level.
-            Vector3 dir = new Vector3(transform.position.x + stick.Horizontal() * 1, transform.position.y, transform.position.z + stick.Vertical() * 1);
+            Vector3 dir = new Vector3(transform.position.x + stick.Horizontal(), transform.position.y, transform.position.z + stick.Vertical());
 
             transform.LookAt(dir);
         }
@@ -50,11 +50,11 @@ public class Player : Unit
             enemyRate = 1;
     }
 
-    private void Move(float f)
+    private void Move(float sign)
     {
-        // Vertical and f share a sign, so dir always points forward and backward input also moves
+        // Vertical and sign agree, so dir always points forward and backward input also moves
         // forward.
-        Vector3 dir = stick.Vertical() * transform.forward * f;
+        Vector3 dir = stick.Vertical() * transform.forward * sign;
         transform.position = Vector3.MoveTowards(transform.position, transform.position + dir, 3 * Time.deltaTime);
         state = CharacterState.Run;
     }
