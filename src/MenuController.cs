@@ -6,7 +6,7 @@ using UnityEngine.Advertisements;
 
 public class MenuController : MonoBehaviour
 {
-    private GameObject chageGamePanel;
+    private GameObject changeGamePanel;
     private GameObject option;
     private Slider volume;
     private Button forest;
@@ -24,14 +24,14 @@ public class MenuController : MonoBehaviour
         option.SetActive(false);
         volume.value = PlayerPrefs.GetFloat("Volume");
         forest = GameObject.Find("Forest").GetComponent<Button>();
-        chageGamePanel = GameObject.Find("Play");
-        chageGamePanel.SetActive(false);
+        changeGamePanel = GameObject.Find("Play");
+        changeGamePanel.SetActive(false);
     }
 
     public void Play()
     {
         Advertisement.Show();
-        chageGamePanel.SetActive(true);
+        changeGamePanel.SetActive(true);
         option.SetActive(false);
     }
 
