@@ -21,7 +21,7 @@ public class Stick : MonoBehaviour, IDragHandler, IPointerUpHandler, IPointerDow
         if(RectTransformUtility.ScreenPointToLocalPointInRectangle(bgImage.rectTransform, eventData.position, eventData.pressEventCamera, out pos))
         {
             // Divides by the full size, so an edge of the image is about 0.5 and the doubling
-            // above maps it to 1.
+            // below maps it to 1.
             pos.x = (pos.x / bgImage.rectTransform.sizeDelta.x);
             pos.y = (pos.y / bgImage.rectTransform.sizeDelta.y);
 
